@@ -306,9 +306,8 @@ GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, scale);
     if(thePlayerCar.transform.position.z-lastZPos > diffMin )
      {
         lastZPos=thePlayerCar.transform.position.z;
-        // Random.Range with int arguments excludes the upper bound, so this gives 0..5 and the
-        // index-6 branch below is never reached.
-        int  numOfEnemy = Random.Range(0, 6);
+        // Random.Range with int arguments excludes the upper bound, so this gives 0..6.
+        int  numOfEnemy = Random.Range(0, 7);
 
         float  yaxis= 0;
 
@@ -368,7 +367,7 @@ GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, scale);
                      rnd=1014;
                   }
                 
-                 int  numOfEnemy1 = Random.Range(0, 6);
+                 int  numOfEnemy1 = Random.Range(0, 7);
 
         float  yaxis1= 0;
 
@@ -413,7 +412,7 @@ GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, scale);
                      rnd1=1009;
                   }
                 
-                   int  numOfEnemycp = Random.Range(0, 6);
+                   int  numOfEnemycp = Random.Range(0, 7);
 
         float  yaxiscp= 0;
 
@@ -478,12 +477,11 @@ GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, scale);
                  }
             if(gameObj!=null)
             {
-                // Enemies more than 15 behind the car are removed. Because RemoveAt shifts the
-                // list, the entry after the removed one is skipped until the next frame.
+                // Enemies more than 15 behind the car are removed.
                 if(gameObj.transform.position.z < thePlayerCar.transform.position.z-15)
                 {
                      Destroy(gameObj);
-                     enemyArr.RemoveAt(i);
+                     enemyArr.RemoveAt(i--);
                 }
              
              

@@ -171,6 +171,32 @@ public class GameTests {
     }
 
     [Fact]
+    public void AllSevenEnemiesAppear() {
+        var host = Play(Start());
+        Do(host, "run 20");
+        bool seen = false;
+        for (int i = 0; i < 300 && !seen; i++) {
+            MoveTo(host, Player(host).position.z + 200);
+            Do(host, "run 1");
+            seen = Enemies(host).Any(e => e.name == "myEnemy7" && e.transform.position.y == 1.059613f);
+        }
+        Assert.True(seen);
+    }
+
+    [Fact]
+    public void TwoEnemiesPassedInTheSameFrameAreBothRemoved() {
+        var host = Play(Start());
+        foreach (float x in new[] { 1009f, 1012f }) {
+            var enemy = (GameObject)GameObject.Instantiate(host.car.myEnemy1, new Vector3(x, 0, 100), Quaternion.identity);
+            enemy.tag = "enemy";
+            host.car.enemyArr.Add(enemy);
+        }
+        MoveTo(host, 120);
+        Do(host, "run 1");
+        Assert.Empty(Enemies(host));
+    }
+
+    [Fact]
     public void CrashingIntoTheFirstEnemySavesTheMilesAndGoesBackToTheMenu() {
         var host = Play(Start(total: 5));
         while (Enemies(host).Length == 0) Do(host, "run 1");
