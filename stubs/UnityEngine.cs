@@ -60,7 +60,6 @@ namespace UnityEngine {
 
     public class Component : Object {
         public GameObject gameObject;
-        public Transform transform => gameObject.transform;
         public AudioSource audio => GetComponent(typeof(AudioSource)) as AudioSource;
         public GUIText guiText => GetComponent(typeof(GUIText)) as GUIText;
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
