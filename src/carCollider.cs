@@ -4,10 +4,6 @@ using UnityEngine;
 [System.Serializable]
 public class carCollider : MonoBehaviour {
 
-    public carCollider()
-    {
-    }
-
 	public virtual void Start () {
 	}
 	
@@ -22,8 +18,5 @@ public class carCollider : MonoBehaviour {
       carController.frameCount=0;
       carController.isGameRunning = false;
 	}
-
-    public virtual void Main () {
-    }
 
 }

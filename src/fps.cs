@@ -42,8 +42,4 @@ public class fps : MonoBehaviour {
 			frames = 0;
 		}
 	}
-	
-    public virtual void Main () {
-    
-    }
 }
