@@ -54,7 +54,7 @@ public class carController : MonoBehaviour {
     /// component.
     /// </summary>
     [System.NonSerialized]
-    static public int frameCount=00;
+    static public int frameCount=0;
     [System.NonSerialized]
 static  public   bool isGameRunning = true;
     
@@ -74,7 +74,7 @@ static  public   bool isGameRunning = true;
     int  musicPlayValue = PlayerPrefs.GetInt("musicPlay");
     if(audio.isPlaying==false)
         {
-            audio.clip= myMusic1 as AudioClip;
+            audio.clip= myMusic1;
             audio.Play();
         }
     
@@ -234,11 +234,10 @@ GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, scale);
    
 
     Vector3 forward = thePlayerCar.transform.TransformDirection(Vector3.forward);
-    var  carSpeed2 =this.carSpeed/3;
     
     // Sideways drift uses a third of the speed and follows the car's heading, while forward motion
     // along z ignores heading.
-    thePlayerCar.transform.position=  new Vector3(thePlayerCar.transform.position.x+ forward.x*30*carSpeed2*Time.deltaTime,
+    thePlayerCar.transform.position=  new Vector3(thePlayerCar.transform.position.x+ forward.x*30*(this.carSpeed/3)*Time.deltaTime,
                                                      thePlayerCar.transform.position.y,
                                                      thePlayerCar.transform.position.z+ 30*this.carSpeed*Time.deltaTime);
 
@@ -562,7 +561,7 @@ GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, scale);
     
          // After a crash, frameCount is 0 on exactly one frame, so the scores are saved once per
          // run.
-         if(frameCount == 00 )
+         if(frameCount == 0 )
          {
       float highestScore = PlayerPrefs.GetFloat("highestScore");
       float  totalScore =PlayerPrefs.GetFloat("totalScore");

@@ -35,8 +35,7 @@ public class fps : MonoBehaviour {
 		++frames;
 		if( timeleft <= 0.0 ) {
 			// display two fractional digits (f2 format)
-   float  fps= accum/frames;
-			guiText.text =""+ fps.ToString("f2");
+			guiText.text = (accum/frames).ToString("f2");
 			timeleft = updateInterval;
 			accum = 0f;
 			frames = 0;
