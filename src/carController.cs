@@ -356,14 +356,14 @@ GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, scale);
             {
                 
                 
-                int rnd=0;
+                int xPos=0;
                 
                   if(Random.Range(0, 100) <50)
                   {
-                     rnd=1012;
+                     xPos=1012;
                   }else
                   {
-                     rnd=1014;
+                     xPos=1014;
                   }
                 
                  int  numOfEnemy1 = Random.Range(0, 7);
@@ -394,56 +394,56 @@ GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, scale);
         }
 
         
-       GameObject gameObj1=(GameObject)GameObject.Instantiate(myEnemy[numOfEnemy1] as GameObject, new Vector3( rnd,yaxis1,thePlayerCar.transform.position.z+180f), originalRotation) ;
+       GameObject gameObj1=(GameObject)GameObject.Instantiate(myEnemy[numOfEnemy1] as GameObject, new Vector3( xPos,yaxis1,thePlayerCar.transform.position.z+180f), originalRotation) ;
         gameObj1.tag="enemy";
         enemyArr.Add(gameObj1);
     }else
     {
         
         
-          int rnd1=0;
+          int xPos=0;
                 
                   if(Random.Range(0, 100) <50)
                   {
-                     rnd1=1012;
+                     xPos=1012;
                   }else
                   {
-                     rnd1=1009;
+                     xPos=1009;
                   }
                 
-                   int  numOfEnemycp = Random.Range(0, 7);
+                   int  numOfEnemy1 = Random.Range(0, 7);
 
-        float  yaxiscp= 0;
+        float  yaxis1= 0;
 
-        if(numOfEnemycp==0)
+        if(numOfEnemy1==0)
         {
-            yaxiscp= -0.1303984f;
-        }else if(numOfEnemycp==1)
+            yaxis1= -0.1303984f;
+        }else if(numOfEnemy1==1)
         {
-            yaxiscp= 0.6389958f;
-        }else if(numOfEnemycp==2)
+            yaxis1= 0.6389958f;
+        }else if(numOfEnemy1==2)
         {
-            yaxiscp= 0.8334107f;
-        }else if(numOfEnemycp==3)
+            yaxis1= 0.8334107f;
+        }else if(numOfEnemy1==3)
         {
-            yaxiscp= 0;
-        }else if(numOfEnemycp==4)
+            yaxis1= 0;
+        }else if(numOfEnemy1==4)
         {
-            yaxiscp= 0.6388005f;
-        }else if(numOfEnemycp==5)
+            yaxis1= 0.6388005f;
+        }else if(numOfEnemy1==5)
         {
-            yaxiscp= 0;
-        }else if(numOfEnemycp==6)
+            yaxis1= 0;
+        }else if(numOfEnemy1==6)
         {
-            yaxiscp= 1.059613f;
+            yaxis1= 1.059613f;
         }
 
                  
-       GameObject gameObj3=(GameObject)GameObject.Instantiate(myEnemy[numOfEnemycp] as GameObject, new Vector3( rnd1,yaxiscp,thePlayerCar.transform.position.z+180f), originalRotation) ;
+       GameObject gameObj1=(GameObject)GameObject.Instantiate(myEnemy[numOfEnemy1] as GameObject, new Vector3( xPos,yaxis1,thePlayerCar.transform.position.z+180f), originalRotation) ;
        
-        gameObj3.tag="enemy";
+        gameObj1.tag="enemy";
         
-        enemyArr.Add(gameObj3);
+        enemyArr.Add(gameObj1);
         
         
       }
