@@ -49,7 +49,7 @@ public class Host {
             texts.Add(counterObject.AddComponent<GUIText>());
             counter = Add<fps>(counterObject);
         }
-        foreach (var message in new[] { "Main", "Awake", "Start" })
+        foreach (var message in new[] { "Awake", "Start" })
             foreach (var b in behaviours) Send(b, message);
     }
 

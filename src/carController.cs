@@ -136,6 +136,7 @@ static  public   bool isGameRunning = true;
 	   lastZPos=0;
 	   diffMin=150;
 	   isGameRunning=true;
+	   Main();
 	}
     
     public virtual void OnGUI () {

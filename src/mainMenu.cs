@@ -378,6 +378,7 @@ GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, scale);
 }
 	
 	public virtual void Start () {
+	   Main();
 	}
 
 

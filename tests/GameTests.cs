@@ -111,7 +111,10 @@ public class GameTests {
 
     [Fact]
     public void TheCarSpeedsUpAndSteersByAxisOrByTilt() {
-        var host = Play(Start());
+        var host = Start();
+        Screen.sleepTimeout = -2; // the device's own setting: a run keeps the screen on itself
+        Play(host);
+        Assert.Equal(-1, Screen.sleepTimeout);
         Do(host, "run 100");
         Assert.Equal(0.501f, host.car.carSpeed, 3);
         Assert.Equal("miles :- 0.03", host.car.myScoreText.text);
